@@ -85,6 +85,8 @@ public class LevelManager : SingletonGame<LevelManager>
         levelConfig = JsonUtils.ParserDataFromTxtFile<LevelConfig>("level" + MapUI.levelSelectedNo);
 
         enemyList = new List<Enemy>();
+        stoneSpawnList = new List<StoneFly>();
+        stackItems = new List<int>();
 
         // Row points are ordered by their numeric object names, so a formation index maps to a
         // fixed slot. int.Parse throws if a tagged object's name is not an integer.

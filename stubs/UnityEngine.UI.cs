@@ -1,0 +1,8 @@
+// Stand-in for Unity's UI text: it holds the text and draws nothing.
+namespace UnityEngine.UI
+{
+    public class Text : MonoBehaviour
+    {
+        public string text;
+    }
+}
