@@ -143,7 +143,6 @@ public class Enemy : MonoBehaviour
     public void Shoot()
     {
         PoolUtils.Spawn<EnemyBullet>("enemy_bullet", trans.position, Quaternion.identity);
-        LevelManager.Instance.bulletCount++;
     }
 
     private void Begin()

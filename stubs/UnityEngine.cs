@@ -49,7 +49,7 @@ namespace UnityEngine
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-        private readonly List<(string name, IEnumerator body, float[] resume)> coroutines = new List<(string, IEnumerator, float[])>();
+        private readonly List<Routine> coroutines = new List<Routine>();
 
         internal bool started;
 
@@ -57,10 +57,10 @@ namespace UnityEngine
         {
             var method = GetType().GetMethod(methodName, Flags);
             var args = method.GetParameters().Length == 0 ? null : new[] { value };
-            Begin(methodName, (IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null));
+            var routine = new Routine { name = methodName, body = (IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null) };
+            coroutines.Add(routine);
+            Step(routine);
         }
-
-        public void StartCoroutine(IEnumerator routine) => Begin(null, routine);
 
         public void StopCoroutine(string methodName) => coroutines.RemoveAll(c => c.name == methodName);
 
@@ -69,31 +69,31 @@ namespace UnityEngine
 
         internal void Tick()
         {
-            foreach (var c in coroutines.Where(c => c.resume[0] <= Time.time).ToList())
+            foreach (var routine in coroutines.Where(c => c.resume <= Time.time).ToList())
             {
-                if (coroutines.Contains(c))
+                if (coroutines.Contains(routine))
                 {
-                    Step(c);
+                    Step(routine);
                 }
             }
         }
 
-        private void Begin(string name, IEnumerator body)
+        private void Step(Routine routine)
         {
-            var c = (name, body, new float[1]);
-            coroutines.Add(c);
-            Step(c);
-        }
-
-        private void Step((string name, IEnumerator body, float[] resume) c)
-        {
-            if (!c.body.MoveNext())
+            if (!routine.body.MoveNext())
             {
-                coroutines.Remove(c);
+                coroutines.Remove(routine);
                 return;
             }
 
-            c.resume[0] = Time.time + (c.body.Current is WaitForSeconds wait ? wait.seconds : 0);
+            routine.resume = Time.time + (routine.body.Current is WaitForSeconds wait ? wait.seconds : 0);
+        }
+
+        private class Routine
+        {
+            public string name;
+            public IEnumerator body;
+            public float resume;
         }
     }
 
@@ -291,7 +291,7 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerLoop
     {
-        public const float frameTime = 0.02f;
+        private const float frameTime = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
 
