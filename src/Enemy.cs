@@ -155,12 +155,12 @@ public class Enemy : MonoBehaviour
 
     private Tweener Fly(params Vector3[] points)
     {
-        trans.DOKill();
         return trans.DOPath(points, speed, PathType.Linear, PathMode.Ignore, 10).SetSpeedBased();
     }
 
     private void Dive(params Vector3[] points)
     {
+        trans.DOKill();
         IsAttack = true;
         Fly(points.Append(rowPoint.position).ToArray()).OnComplete(() => IsAttack = false);
     }

@@ -22,7 +22,7 @@ namespace DG.Tweening
         internal readonly Transform target;
         private readonly Vector3[] points;
         private Vector3[] way;
-        private float duration, elapsed;
+        private float duration, elapsed, length;
         private int loops = 1;
         private LoopType loopType;
         private bool relative, speedBased, paused;
@@ -88,7 +88,12 @@ namespace DG.Tweening
             {
                 var start = target.position;
                 way = points.Select(p => relative ? start + p : p).Prepend(start).ToArray();
-                duration = speedBased ? Length() / duration : duration;
+                for (var i = 1; i < way.Length; i++)
+                {
+                    length += Vector3.Distance(way[i - 1], way[i]);
+                }
+
+                duration = speedBased ? length / duration : duration;
             }
 
             if (paused)
@@ -102,24 +107,13 @@ namespace DG.Tweening
             var done = loops >= 0 && cycle >= loops;
             var f = done ? 1 : t - cycle;
             cycle = done ? loops - 1 : cycle;
-            target.position = At((loopType == LoopType.Yoyo && cycle % 2 == 1 ? 1 - f : f) * Length());
+            target.position = At((loopType == LoopType.Yoyo && cycle % 2 == 1 ? 1 - f : f) * length);
             if (done)
             {
                 onComplete?.Invoke();
             }
 
             return !done;
-        }
-
-        private float Length()
-        {
-            var length = 0f;
-            for (var i = 1; i < way.Length; i++)
-            {
-                length += Vector3.Distance(way[i - 1], way[i]);
-            }
-
-            return length;
         }
 
         private Vector3 At(float distance)
