@@ -345,11 +345,12 @@ public class LevelManager : SingletonGame<LevelManager>
 
             // After 8 s, which gives the formation time to reach its row points, the parent swings
             // back and forth along its path forever. This happens only when attackType is 0, so
-            // divers are not dragged along.
+            // divers are not dragged along. The paused tween of an earlier wave is killed first.
             Run.After(8f, () =>
             {
                 if (attackType == 0 && enemyParent)
                 {
+                    enemyParent.DOKill();
                     tweenEnemyParent = enemyParent.DOPath(enemyParent.GetComponent<HOPath>().Points, 5, PathType.Linear, PathMode.Ignore, 10)
                         .SetRelative()
                         .SetEase(Ease.Linear)
