@@ -127,7 +127,7 @@ public class LevelManager : SingletonGame<LevelManager>
         }
         else
         {
-            txtWave.text = "ROUND " + $"{indexWave + 1}/{totalWave}";
+            txtWave.text = $"ROUND {indexWave + 1}/{totalWave}";
         }
 
         //Ẩn số đi khi show xong
