@@ -719,11 +719,9 @@ public class LevelManager : SingletonGame<LevelManager>
 
             if (arrFly.Count >= randomCount)
             {
-                var a = arrFly.Count(d => d.IsAttack);
-
                 // A new dive starts only when no enemy is still attacking, so the waves of divers
                 // never overlap. If there are fewer enemies than requested, all of them dive.
-                if (a == 0)
+                if (arrFly.Count(d => d.IsAttack) == 0)
                 {
                     for (var i = 0; i < randomCount; i++)
                     {
@@ -733,8 +731,7 @@ public class LevelManager : SingletonGame<LevelManager>
             }
             else
             {
-                var a = arrFly.Count(d => d.IsAttack);
-                if (a == 0)
+                if (arrFly.Count(d => d.IsAttack) == 0)
                 {
                     for (var i = 0; i < arrFly.Count; i++)
                     {
@@ -752,8 +749,7 @@ public class LevelManager : SingletonGame<LevelManager>
 
             if (arrFly.Count >= randomCount)
             {
-                var a = arrFly.Count(d => d.IsAttack);
-                if (a == 0)
+                if (arrFly.Count(d => d.IsAttack) == 0)
                 {
                     for (var i = 0; i < randomCount; i++)
                     {
@@ -763,9 +759,7 @@ public class LevelManager : SingletonGame<LevelManager>
             }
             else
             {
-                var a = arrFly.Count(d => d.IsAttack);
-
-                if (a == 0)
+                if (arrFly.Count(d => d.IsAttack) == 0)
                 {
                     for (var i = 0; i < arrFly.Count; i++)
                     {
