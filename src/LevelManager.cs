@@ -506,7 +506,6 @@ public class LevelManager : SingletonGame<LevelManager>
                     Run.After(0.2f, new[] { j, i, enemies[i].hp }, (index) =>
                     {
                         var enemyId = enemies[index[1]].enemyId;
-                        var tp = pathsType4[Random.Range(0, pathsType4.Count)];
                         var enm = PoolUtils.Spawn<Enemy>(
                             "enemy_" + enemyId,
                             spawnPoints[Random.Range(0, spawnPoints.Count)].position,
@@ -551,7 +550,6 @@ public class LevelManager : SingletonGame<LevelManager>
                         }
 
                         var enemyId = enemies[index[1]].enemyId;
-                        var tp = pathsType4[Random.Range(0, pathsType4.Count)];
                         var enm = PoolUtils.Spawn<Enemy>(
                             "enemy_" + enemyId,
                             stone.position,
