@@ -397,35 +397,35 @@ public class LevelManager : SingletonGame<LevelManager>
         {
             var pA = 0;
             var pB = 0;
-            // Entries with pathIndex 0 go to l1 and everything else goes to l2. Each group has its
-            // own delay counter, pA or pB, so the two paths fill in parallel.
-            var l1 = new List<LevelConfig.EnemyWaves>();
-            var l2 = new List<LevelConfig.EnemyWaves>();
+            // Entries with pathIndex 0 go to enemiesPathA and everything else goes to enemiesPathB.
+            // Each group has its own delay counter, pA or pB, so the two paths fill in parallel.
+            var enemiesPathA = new List<LevelConfig.EnemyWaves>();
+            var enemiesPathB = new List<LevelConfig.EnemyWaves>();
             for (var i = 0; i < enemies.Length; i++)
             {
                 if (enemies[i].pathIndex == 0)
                 {
-                    l1.Add(enemies[i]);
+                    enemiesPathA.Add(enemies[i]);
                 }
                 else
                 {
-                    l2.Add(enemies[i]);
+                    enemiesPathB.Add(enemies[i]);
                 }
             }
 
             var tp = pathsType3[styleSpawn];
-            for (var i = 0; i < l1.Count; i++)
+            for (var i = 0; i < enemiesPathA.Count; i++)
             {
-                for (var j = 0; j < l1[i].number; j++)
+                for (var j = 0; j < enemiesPathA[i].number; j++)
                 {
-                    Run.After(tp.timeSpawn * pA, new[] { j, i, l1[i].hp }, (index) =>
+                    Run.After(tp.timeSpawn * pA, new[] { j, i, enemiesPathA[i].hp }, (index) =>
                      {
-                         var enemyId = l1[index[1]].enemyId;
+                         var enemyId = enemiesPathA[index[1]].enemyId;
                          var enm = PoolUtils.Spawn<Enemy>(
                              "enemy_" + enemyId,
-                             tp.path[l1[index[1]].pathIndex].transform.position,
+                             tp.path[enemiesPathA[index[1]].pathIndex].transform.position,
                              Quaternion.identity);
-                         enm.MovementByPathType3(tp.path[l1[index[1]].pathIndex], tp);
+                         enm.MovementByPathType3(tp.path[enemiesPathA[index[1]].pathIndex], tp);
                          enemyList.Add(enm);
                          countIndex++;
                          enm.ChangeHP(index[2]);
@@ -435,18 +435,18 @@ public class LevelManager : SingletonGame<LevelManager>
                 }
             }
 
-            for (var i = 0; i < l2.Count; i++)
+            for (var i = 0; i < enemiesPathB.Count; i++)
             {
-                for (var j = 0; j < l2[i].number; j++)
+                for (var j = 0; j < enemiesPathB[i].number; j++)
                 {
-                    Run.After(tp.timeSpawn * pB, new[] { j, i, l2[i].hp }, (index) =>
+                    Run.After(tp.timeSpawn * pB, new[] { j, i, enemiesPathB[i].hp }, (index) =>
                      {
-                         var enemyId = l2[index[1]].enemyId;
+                         var enemyId = enemiesPathB[index[1]].enemyId;
                          var enm = PoolUtils.Spawn<Enemy>(
                              "enemy_" + enemyId,
-                             tp.path[l2[index[1]].pathIndex].transform.position,
+                             tp.path[enemiesPathB[index[1]].pathIndex].transform.position,
                              Quaternion.identity);
-                         enm.MovementByPathType3(tp.path[l2[index[1]].pathIndex], tp);
+                         enm.MovementByPathType3(tp.path[enemiesPathB[index[1]].pathIndex], tp);
                          enemyList.Add(enm);
                          countIndex++;
                          enm.ChangeHP(index[2]);
